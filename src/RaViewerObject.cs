@@ -79,6 +79,7 @@ public class RaViewerObject : MonoBehaviour {
 			if(Input.GetTouch(0).phase == TouchPhase.Moved && flagPointerNotHoverUI())
 			{
 				Vector2 pos = Input.GetTouch(0).deltaPosition;
+				manipModel3DV2(pos.x, pos.y);
 			}
 		}
 

@@ -111,10 +111,14 @@ public class SocialButtonManager : MonoBehaviour {
 
 	void AnimAndActionButton(GameObject button3d, Action end) {
 		// Store the button before starting the tween, because CallOnUpdate reads this field on
-		// every tick; a later tap replaces it.
+		// every tick; isPush keeps a later tap from replacing it until the animation ends.
+		isPush = true;
 		CurrentButton3D = button3d;
 		float i = button3d.transform.localScale.z;
-		TweenManager.Instance.FadePingPong (CallOnUpdate, i, MinZButton, _animButtonDuration, end);
+		TweenManager.Instance.FadePingPong (CallOnUpdate, i, MinZButton, _animButtonDuration, () => {
+			isPush = false;
+			end ();
+		});
 	}	
 
 	void CallOnUpdate(float f) {

@@ -24,17 +24,17 @@ public class TweenManager : MonoBehaviour
     private IEnumerator FadeC(Action<float> action, float from, float to, float duration, Action ends)
     {
         float elapsedTime = 0;
-        // A duration of 0 or less skips the loop entirely, so only `ends` runs. Action is only
-        // called while elapsed < duration, so the last value it gets can fall short of `to`.
+        // A duration of 0 or less skips the loop entirely, so only `ends` runs. Elapsed time is
+        // added before the value is computed, so the last value the action gets is `to`.
         while (elapsedTime < duration)
         {
             yield return new WaitForEndOfFrame();
+            elapsedTime += Time.deltaTime;
             if (action != null)
             {
                 float lerp = Mathf.Lerp(from, to, elapsedTime * 1f / duration);
                 action(lerp);
             }
-            elapsedTime += Time.deltaTime;
             yield return null;
         }
         if (ends != null)

@@ -32,7 +32,7 @@ public class RaTests : JobTest
 		Run("track TRACKED", "frames 40");
 		Assert.True(Find("Content").activeSelf);
 		Assert.True(Find("Canvas").activeSelf);
-		Assert.True(Alpha > 0.9f);
+		Assert.Equal(1f, Alpha);
 		Assert.True(Audio.isPlaying);
 		Assert.Equal(new[] { "video play" }, Printed("video"));
 		Assert.Equal("enter ra\n", Text);
@@ -47,7 +47,7 @@ public class RaTests : JobTest
 		Assert.True(Find("Canvas").activeSelf && Alpha > 0 && Alpha < 1);
 		Run("frames 40", "track NOT_FOUND", "frames 40");
 		Assert.False(Find("Canvas").activeSelf);
-		Assert.True(Alpha < 0.1f);
+		Assert.Equal(0f, Alpha);
 		Assert.Equal(new[] { "video play", "video stop" }, Printed("video"));
 		Assert.Equal("enter ra\nexit ra\n", Text);
 	}
@@ -61,7 +61,7 @@ public class RaTests : JobTest
 		Run("frames 60");
 		Assert.Equal(new[] { "video play", "video stop" }, Printed("video"));
 		Assert.False(Find("Canvas").activeSelf);
-		Assert.True(Alpha < 0.1f);
+		Assert.Equal(0f, Alpha);
 	}
 
 	[Fact]
@@ -95,6 +95,15 @@ public class RaTests : JobTest
 		Run("rotate 20 40", "frames 200");
 		Assert.Equal(60f, Vector3.Angle(Vector3.right, Content.right), 1);
 		Assert.Equal(0f, Vector3.Angle(Vector3.up, Content.up), 1);
+	}
+
+	[Fact]
+	public void OneFingerDragTurnsTheModelOnBothAxesAtMostFiveDegreesAMove()
+	{
+		Run("track TRACKED", "frames 40", "drag 1000 -8", "frames 200");
+		var expected = Quaternion.Euler(-2, 5, 0);
+		Assert.Equal(0f, Vector3.Angle(expected * Vector3.right, Content.right), 1);
+		Assert.Equal(0f, Vector3.Angle(expected * Vector3.up, Content.up), 1);
 	}
 
 	[Fact]
