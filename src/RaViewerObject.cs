@@ -85,7 +85,12 @@ public class RaViewerObject : MonoBehaviour {
 
 		if (Input.touchCount > 1)
         {
-            if (Input.GetTouch(1).phase == TouchPhase.Moved)
+            // A new pinch starts from the fingers' current spread.
+            if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
+            {
+                previousDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+            }
+            else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
                 // Store both touches.
                 Touch touchZero = Input.GetTouch(0);

@@ -17,7 +17,7 @@ public class SocialButtonManager : MonoBehaviour {
 		get { return instance; }
 	}
 
-	public bool CanInteract = false;
+	public bool CanInteract = true;
 
 	[SerializeField]
 	private Camera _camera;
@@ -49,7 +49,7 @@ public class SocialButtonManager : MonoBehaviour {
 	}
 
 	void Update () {
-		if (isPush)
+		if (isPush || !CanInteract)
 			return;
 
 		if (!isInputForButton())

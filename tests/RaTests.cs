@@ -72,6 +72,8 @@ public class RaTests : JobTest
 		Ra.OnBeginDragZoom(pointer);
 		Assert.True(Find("ZoomHighlight").activeSelf);
 		Assert.False(SocialButtonManager.Instance.CanInteract);
+		Run("tap 100 100", "frames 50");
+		Assert.Empty(Printed("OpenURL"));
 		Ra.OnEndDragZoom(pointer);
 		Assert.False(Find("ZoomHighlight").activeSelf);
 		Assert.True(SocialButtonManager.Instance.CanInteract);
@@ -113,7 +115,15 @@ public class RaTests : JobTest
 		var grown = Content.localScale.x;
 		Assert.True(grown > 0.55f);
 		Run("pinch 200 100", "frames 40");
-		Assert.True(Content.localScale.x < grown - 0.03f);
+		var shrunk = Content.localScale.x;
+		Assert.True(shrunk < grown - 0.03f);
+		// Only the first finger moves, spreading from 100 to 300.
+		Input.touches = new[] { new Touch { position = new Vector2(-200, 0), phase = TouchPhase.Moved },
+			new Touch { fingerId = 1, position = new Vector2(100, 0), phase = TouchPhase.Stationary } };
+		World.Frame();
+		Input.touches = new Touch[0];
+		Run("frames 40");
+		Assert.True(Content.localScale.x > shrunk + 0.01f);
 	}
 
 	[Fact]
