@@ -32,7 +32,7 @@ public class TweenManager : MonoBehaviour
             elapsedTime += Time.deltaTime;
             if (action != null)
             {
-                float lerp = Mathf.Lerp(from, to, elapsedTime * 1f / duration);
+                float lerp = Mathf.Lerp(from, to, elapsedTime / duration);
                 action(lerp);
             }
             yield return null;
