@@ -67,19 +67,18 @@ public class SocialButtonManager : MonoBehaviour {
 	void HandleButtons () {
 		RaycastHit hit;
 
-		Vector3 inputPosition = Vector3.one;
-		inputPosition = Input.touches[0].position;
+		Vector3 inputPosition = Input.touches[0].position;
 		Ray ray = _camera.ScreenPointToRay (inputPosition);
 
 		if (Physics.Raycast (ray, out hit)) {
-			Transform s = hit.transform;
-			string tag = s.tag;
+			Transform hitTransform = hit.transform;
+			string tag = hitTransform.tag;
 			// Tags in socialActions must stay unique, since SingleOrDefault throws on two matches.
 			// A hit with no matching tag gives null and is ignored.
 			SocialAction socialActionTag = (from t in socialActions where t.Tag == tag select t).SingleOrDefault();
 			
 			if (socialActionTag != null) {
-				AnimAndActionButton (s.gameObject, socialActionTag.Action);
+				AnimAndActionButton (hitTransform.gameObject, socialActionTag.Action);
 			}
 
 		}
@@ -114,8 +113,8 @@ public class SocialButtonManager : MonoBehaviour {
 		// every tick; isPush keeps a later tap from replacing it until the animation ends.
 		isPush = true;
 		CurrentButton3D = button3d;
-		float i = button3d.transform.localScale.z;
-		TweenManager.Instance.FadePingPong (CallOnUpdate, i, MinZButton, _animButtonDuration, () => {
+		float startZ = button3d.transform.localScale.z;
+		TweenManager.Instance.FadePingPong (CallOnUpdate, startZ, MinZButton, _animButtonDuration, () => {
 			isPush = false;
 			end ();
 		});
