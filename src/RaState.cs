@@ -52,8 +52,8 @@ public class RaState : AppState {
     /// </summary>
     public void OnDragZoom(BaseEventData _data) {
         if (getIFStateEnabled()) {
-            PointerEventData val = _data as PointerEventData;
-            _raScene.GetComponent<RaViewerObject>().scaleUpAxes(val.delta.y);
+            PointerEventData pointerData = _data as PointerEventData;
+            _raScene.GetComponent<RaViewerObject>().scaleUpAxes(pointerData.delta.y);
         }
     }
     private bool getIFStateEnabled() {
@@ -72,8 +72,8 @@ public class RaState : AppState {
 
     public void OnDragRotation(BaseEventData _data) {
         if (getIFStateEnabled()) {
-            PointerEventData val = _data as PointerEventData;
-            _raScene.GetComponent<RaViewerObject>().rotateUpAxes(val.delta.x);
+            PointerEventData pointerData = _data as PointerEventData;
+            _raScene.GetComponent<RaViewerObject>().rotateUpAxes(pointerData.delta.x);
         }
     }
     private void setFocusUIZoomToolbar(bool _state) {
