@@ -96,11 +96,11 @@ public class RaViewerObject : MonoBehaviour {
                 Touch touchZero = Input.GetTouch(0);
                 Touch touchOne = Input.GetTouch(1);
 
-                Vector2 touchZeroPrevPos = touchZero.position ;
-                Vector2 touchOnePrevPos = touchOne.position;
+                Vector2 touchZeroPos = touchZero.position ;
+                Vector2 touchOnePos = touchOne.position;
 
                 // Find the magnitude of the vector (the distance) between the touches in each frame.
-                float currentMagnitude = Vector2.Distance (touchZeroPrevPos, touchOnePrevPos);
+                float currentMagnitude = Vector2.Distance (touchZeroPos, touchOnePos);
 
                 // If the result is positive, it means the fingers are getting farther apart or further away from each other
 
