@@ -89,7 +89,7 @@ public static class Program
 	}
 
 	/// <summary>One frame with these fingers on the screen, then none.</summary>
-	static void Touches(params Touch[] touches)
+	public static void Touches(params Touch[] touches)
 	{
 		Input.touches = touches;
 		World.Frame();

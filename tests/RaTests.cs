@@ -118,10 +118,8 @@ public class RaTests : JobTest
 		var shrunk = Content.localScale.x;
 		Assert.True(shrunk < grown - 0.03f);
 		// Only the first finger moves, spreading from 100 to 300.
-		Input.touches = new[] { new Touch { position = new Vector2(-200, 0), phase = TouchPhase.Moved },
-			new Touch { fingerId = 1, position = new Vector2(100, 0), phase = TouchPhase.Stationary } };
-		World.Frame();
-		Input.touches = new Touch[0];
+		Program.Touches(new Touch { position = new Vector2(-200, 0), phase = TouchPhase.Moved },
+			new Touch { fingerId = 1, position = new Vector2(100, 0), phase = TouchPhase.Stationary });
 		Run("frames 40");
 		Assert.True(Content.localScale.x > shrunk + 0.01f);
 	}

@@ -42,9 +42,7 @@ public class SocialButtonTests : JobTest
 	{
 		Run("tap 900 900", "tap 350 200", "frames 50");
 		var ended = new Touch { position = new Vector2(100, 100), phase = TouchPhase.Ended };
-		Input.touches = new[] { ended, ended };
-		World.Frame();
-		Input.touches = new Touch[0];
+		Program.Touches(ended, ended);
 		Run("frames 50");
 		Assert.Empty(Printed("OpenURL"));
 	}
